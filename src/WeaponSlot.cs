@@ -54,7 +54,7 @@ public class WeaponSlot : MonoBehaviour, IPointerClickHandler
 
 	public void OnPointerClick(PointerEventData data)
 	{
-		if (ConnectMenu.instance.Loadout.Count == 22)
+		if (ConnectMenu.instance.Loadout.Count == 2)
         {
             if(ConnectMenu.instance.Loadout.Find(w => w.Name == weapon.Name) == null)
             {

@@ -30,6 +30,6 @@ public class WelcomeWindowBehaviour : MonoBehaviour
 	System.Collections.IEnumerator GetPositionInRanking()
 	{
 		yield return StartCoroutine(Authentication.instance._GetPositionInRanking());
-		Statistics.text = "Rank: #" + Authentication.instance.MyAccount.level + "\nKills: " + Authentication.instance.MyAccount.kills + "\nDeaths: " +  Authentication.instance.MyAccount.deaths;
+		Statistics.text = "Rank: #" + Authentication.instance.MyAccount.PositionInRanking + "\nKills: " + Authentication.instance.MyAccount.kills + "\nDeaths: " +  Authentication.instance.MyAccount.deaths;
 	}
 }

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class VehicleBehaviour : DrivableVehicle
+{
+	public Transform turret; // the chase camera follows it
+}
