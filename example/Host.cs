@@ -128,6 +128,7 @@ public static class Host
 		AudioSource audio => FormattableString.Invariant($" | audio {audio.clip?.name} {audio.clip?.length:0.##} s {(audio.isPlaying ? "playing" : "stopped")}, 3D {audio.spatialBlend} at {c.transform.position}"),
 		DrivableVehicle vehicle => " | " + vehicle.kind?.name + " of " + vehicle.teamName + " at " + c.transform.position + (vehicle.IsBeingDriven ? ", driven" : ""),
 		VehicleDetector detector => " | " + detector.mode,
+		VehicleHandler handler => " | " + handler.Vehicles.Count + " vehicles",
 		_ => "",
 	};
 }

@@ -59,7 +59,8 @@ public abstract class DrivableVehicle : Photon.PunBehaviour
 	void OnDestroy()
 	{
 		RoomMultiplayerMenu.instance.ActiveVehicles.RemoveAll(v => v.actor == gameObject);
-		if(IsBeingDriven)
+		// A vehicle destroyed under its driver puts the driver out, unless the scene is unloading.
+		if(IsBeingDriven && PlayerInside != null)
 			ExitVehicle();
 	}
 }
