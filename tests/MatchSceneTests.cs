@@ -2,12 +2,12 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// A guest of the red team in "Match", a second after it loaded.
+// A guest of the red team, with the mouse sensitivity 2, in "Match" a second after it loaded.
 public class MatchSceneTests : GameTest
 {
 	public MatchSceneTests()
 	{
-		Run("call Authentication.EnterLobby", "scene Match", "wait 1", "call RoomMultiplayerMenu.JoinTeam 0");
+		Run("call Authentication.EnterLobby", "type Sensitivity 2", "frames 1", "scene Match", "wait 1", "call RoomMultiplayerMenu.JoinTeam 0");
 	}
 
 	static VehicleDetector Detector => VehicleDetector.instance;
@@ -53,8 +53,8 @@ public class MatchSceneTests : GameTest
 	public void ChaseCamerasKeepTheirLimitsAndAim()
 	{
 		Board("Car(Clone)");
-		Run("move 500 -500", "frames 1");
-		Assert.Equal("(20.00, 140.00, 0.00)", Detector.transform.eulerAngles.ToString());
+		Run("move 10 -500", "frames 1");
+		Assert.Equal("(20.00, 20.00, 0.00)", Detector.transform.eulerAngles.ToString());
 		Run("move 0 500", "frames 1");
 		Assert.Equal(280f, Detector.transform.eulerAngles.x, 2);
 		Run("button 1", "wait 1");
