@@ -56,7 +56,7 @@ public static class Host
 				break;
 			case "call":
 				string[] target = w[1].Split('.');
-				MonoBehaviour behaviour = EngineLoop.Objects.SelectMany(g => g.GetComponents<MonoBehaviour>()).First(b => b.GetType().Name == target[0]);
+				MonoBehaviour behaviour = EngineLoop.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<MonoBehaviour>()).First(b => b.GetType().Name == target[0]);
 				MethodInfo method = behaviour.GetType().GetMethod(target[1]);
 				method.Invoke(behaviour, w.Length > 2 ? new object[] { int.Parse(w[2]) } : null);
 				break;

@@ -61,7 +61,6 @@ public sealed class AccountServer : IDisposable
 	(int, string) Handle(string page, NameValueCollection form)
 	{
 		Record account = accounts.Find(a => a.Name == form["username"]);
-		List<Record> ranking = accounts.OrderByDescending(a => a.Level).ThenByDescending(a => a.Experience).ThenByDescending(a => a.Kills).ToList();
 		switch (page)
 		{
 			case "register":
@@ -78,12 +77,15 @@ public sealed class AccountServer : IDisposable
 			case "position":
 				if (account == null || account.Token == null || account.Token != form["token"])
 					return (403, "Log in first");
-				return (200, Row(ranking, account));
+				return (200, Row(Ranking(), account));
 			case "ranking":
+				List<Record> ranking = Ranking();
 				return (200, string.Join("\n", ranking.Select(a => Row(ranking, a))));
 		}
 		return (404, "No such page");
 	}
+
+	List<Record> Ranking() => accounts.OrderByDescending(a => a.Level).ThenByDescending(a => a.Experience).ThenByDescending(a => a.Kills).ToList();
 
 	// What ParseRankingData reads: position;level;name;kills;deaths.
 	static string Row(List<Record> ranking, Record a) => string.Join(";", ranking.IndexOf(a) + 1, a.Level, a.Name, a.Kills, a.Deaths);
