@@ -90,6 +90,10 @@ public static class Host
 			case "show":
 				Show(Find(w[1]).transform, "");
 				break;
+			default:
+				if (w[0] != "" && !w[0].StartsWith('#'))
+					throw new ArgumentException("Unknown line: " + line);
+				break;
 		}
 	}
 
