@@ -183,9 +183,11 @@ namespace UnityEngine
 		{
 			if (SceneManager.loading || !activeInHierarchy)
 				return;
-			foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour>().ToArray())
-				if (!behaviour.awoken && (behaviour.awoken = true))
-					behaviour.Call("Awake");
+			foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour>().Where(b => !b.awoken).ToArray())
+			{
+				behaviour.awoken = true;
+				behaviour.Call("Awake");
+			}
 			foreach (Transform child in transform.children.ToArray())
 				child.gameObject.Wake();
 		}

@@ -139,7 +139,8 @@ public class MainSceneTests : GameTest
 		Run("call Authentication.EnterLobby", "frames 1", "click ShotgunSlot");
 		Assert.Equal("You can't equip more than 2 weapons at the same time!", Text("Message"));
 		Assert.Equal(2, ConnectMenu.instance.Loadout.Count);
-		Assert.True(Active("Lock") == false && Host.Find("SniperSlot").transform.Find("Lock").gameObject.activeSelf);
+		Assert.False(Host.Find("RifleSlot").transform.Find("Lock").gameObject.activeSelf);
+		Assert.True(Host.Find("SniperSlot").transform.Find("Lock").gameObject.activeSelf);
 		Run("click PistolSlot", "click SniperSlot");
 		Assert.Equal("Requirement:\nRank 5", Text("Message"));
 		Run("click RocketSlot");
