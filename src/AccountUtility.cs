@@ -35,7 +35,7 @@ public static class AccountUtility
 		}
 		else
 		{
-			PlayerPrefs.GetInt("Experience", 0);
+			PlayerPrefs.SetInt("Experience", 0);
 		}
 
 		if(PlayerPrefs.HasKey("Kills"))

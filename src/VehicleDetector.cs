@@ -111,7 +111,10 @@ public class VehicleDetector : MonoBehaviour
 			// Looks only 7 units straight ahead of the camera; the first collider hit decides, so
 			// a wall in front hides a vehicle behind it.
 			if (!Physics.Raycast(transform.position, transform.forward, out var hitInfo, maxInteractDistance))
+			{
+				IngameFeedback.instance.CloseFeedback();
 				return;
+			}
 			// A demo lock wins over everything else: its message is shown and neither rank nor
 			// boarding is checked.
 			if (hitInfo.collider.GetComponentInParent<DemoRequirement>() != null)
@@ -543,15 +546,15 @@ public class VehicleDetector : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Boarding after an ownership request; runs the same steps as the owned path a second later,
-	/// handling whichever behaviour the object carries.
+	/// Boarding after an ownership request; a second later, if the vehicle is now ours and no one
+	/// drives it, runs the same steps as the owned path, handling whichever behaviour it carries.
 	/// </summary>
 	private IEnumerator EnterAfterTransfer(GameObject Vehicle)
 	{
 		yield return new WaitForSeconds(1f);
 		VehicleBehaviour vehicle = Vehicle.GetComponent<VehicleBehaviour>();
 		HelicopterBehaviour helicopter = Vehicle.GetComponent<HelicopterBehaviour>();
-		if ((bool)vehicle)
+		if ((bool)vehicle && vehicle.photonView.isMine && !vehicle.IsBeingDriven)
 		{
 			vehicle.EnterVehicle();
 			vehicle.teamName = (string)PhotonNetwork.player.customProperties["TeamName"];
@@ -561,7 +564,7 @@ public class VehicleDetector : MonoBehaviour
 			controller.enabled = false;
 			OriginalRot = transform.rotation;
 		}
-		else if ((bool)helicopter)
+		else if ((bool)helicopter && helicopter.photonView.isMine && !helicopter.IsBeingDriven)
 		{
 			helicopter.EnterVehicle();
 			helicopter.teamName = (string)PhotonNetwork.player.customProperties["TeamName"];

@@ -111,6 +111,12 @@ public class MatchSceneTests : GameTest
 	{
 		Get<PhotonView>("Car(Clone)").ownerId = 2;
 		Board("Car(Clone)");
+		// The owner keeps the car: no boarding when the second is up.
+		Get<PhotonView>("Car(Clone)").ownerId = 2;
+		Run("wait 1");
+		Assert.Equal(CameraMode.OnFoot, Detector.mode);
+		Assert.False(Vehicle<VehicleBehaviour>("Car(Clone)").IsBeingDriven);
+		Board("Car(Clone)");
 		Assert.Equal(CameraMode.OnFoot, Detector.mode);
 		Run("wait 1");
 		Assert.Equal(CameraMode.VehicleChase, Detector.mode);
