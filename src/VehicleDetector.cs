@@ -104,7 +104,7 @@ public class VehicleDetector : MonoBehaviour
 			{
 				if (!ObjectsToDisableWhenUsingVehicle[i].activeInHierarchy)
 				{
-					ObjectsToDisableWhenUsingVehicle[i].SetActive(value: true);
+					ObjectsToDisableWhenUsingVehicle[i].SetActive(true);
 				}
 			}
 
@@ -158,8 +158,8 @@ public class VehicleDetector : MonoBehaviour
 								// ActiveVehicles is matched by kind name, so one player may hold
 								// one vehicle of each kind; a different live actor of that kind
 								// refuses entry.
-								VehicleKind kind = RoomMultiplayerMenu.instance.ActiveVehicles.Find((VehicleKind v) => v.name == vehicle.kind.name);
-								if (kind != null && !(kind.actor == vehicle.gameObject))
+								VehicleKind kind = RoomMultiplayerMenu.instance.ActiveVehicles.Find(v => v.name == vehicle.kind.name);
+								if (kind != null && kind.actor != vehicle.gameObject)
 								{
 									IngameFeedback.instance.ShowFeedback("Your other Vehicle is still active!");
 								}
@@ -180,20 +180,20 @@ public class VehicleDetector : MonoBehaviour
 									controller.enabled = false;
 									// Saved so the camera's rotation can be put back when leaving
 									// the vehicle.
-									OriginalRot = base.transform.rotation;
+									OriginalRot = transform.rotation;
 								}
 								else
 								{
 									// Ownership is not granted at once; EnterAfterTransfer waits a
-									// fixed second and then boards without checking that the
-									// transfer happened.
+									// second and boards only if the transfer happened and no one
+									// drives the vehicle.
 									vehicle.photonView.RequestOwnership();
 									StartCoroutine(EnterAfterTransfer(vehicle.gameObject));
 								}
 							}
 							return;
 						}
-						if (!(vehicle.teamName != (string)PhotonNetwork.player.customProperties["TeamName"]))
+						if (vehicle.teamName == (string)PhotonNetwork.player.customProperties["TeamName"])
 						{
 							if (!IngameFeedback.instance.IsOpened)
 							{
@@ -205,8 +205,8 @@ public class VehicleDetector : MonoBehaviour
 								{
 									return;
 								}
-								VehicleKind kind = RoomMultiplayerMenu.instance.ActiveVehicles.Find((VehicleKind v) => v.name == vehicle.kind.name);
-								if (kind != null && !(kind.actor == vehicle.gameObject))
+								VehicleKind kind = RoomMultiplayerMenu.instance.ActiveVehicles.Find(v => v.name == vehicle.kind.name);
+								if (kind != null && kind.actor != vehicle.gameObject)
 								{
 									IngameFeedback.instance.ShowFeedback("Your other Vehicle is still active!");
 								}
@@ -217,7 +217,7 @@ public class VehicleDetector : MonoBehaviour
 									transform.GetComponentInParent<PlayerNetworkController>().photonView.RPC("SetOnVehicle", PhotonTargets.AllViaServer, vehicle.photonView.viewID);
 									vehicle.PlayerInside = transform.root.gameObject;
 									controller.enabled = false;
-									OriginalRot = base.transform.rotation;
+									OriginalRot = transform.rotation;
 								}
 								else
 								{
@@ -243,8 +243,8 @@ public class VehicleDetector : MonoBehaviour
 								{
 									return;
 								}
-								VehicleKind kind = RoomMultiplayerMenu.instance.ActiveVehicles.Find((VehicleKind v) => v.name == heli.kind.name);
-								if (kind != null && !(kind.actor == heli.gameObject))
+								VehicleKind kind = RoomMultiplayerMenu.instance.ActiveVehicles.Find(v => v.name == heli.kind.name);
+								if (kind != null && kind.actor != heli.gameObject)
 								{
 									IngameFeedback.instance.ShowFeedback("Your other Vehicle is still active!");
 								}
@@ -255,7 +255,7 @@ public class VehicleDetector : MonoBehaviour
 									transform.GetComponentInParent<PlayerNetworkController>().photonView.RPC("SetOnVehicle", PhotonTargets.AllViaServer, heli.photonView.viewID);
 									heli.PlayerInside = transform.root.gameObject;
 									controller.enabled = false;
-									OriginalRot = base.transform.rotation;
+									OriginalRot = transform.rotation;
 								}
 								else
 								{
@@ -265,7 +265,7 @@ public class VehicleDetector : MonoBehaviour
 							}
 							return;
 						}
-						if (!(heli.teamName != (string)PhotonNetwork.player.customProperties["TeamName"]))
+						if (heli.teamName == (string)PhotonNetwork.player.customProperties["TeamName"])
 						{
 							if (!IngameFeedback.instance.IsOpened)
 							{
@@ -277,8 +277,8 @@ public class VehicleDetector : MonoBehaviour
 								{
 									return;
 								}
-								VehicleKind kind = RoomMultiplayerMenu.instance.ActiveVehicles.Find((VehicleKind v) => v.name == heli.kind.name);
-								if (kind != null && !(kind.actor == heli.gameObject))
+								VehicleKind kind = RoomMultiplayerMenu.instance.ActiveVehicles.Find(v => v.name == heli.kind.name);
+								if (kind != null && kind.actor != heli.gameObject)
 								{
 									IngameFeedback.instance.ShowFeedback("Your other Vehicle is still active!");
 								}
@@ -288,7 +288,7 @@ public class VehicleDetector : MonoBehaviour
 									transform.GetComponentInParent<PlayerNetworkController>().photonView.RPC("SetOnVehicle", PhotonTargets.AllViaServer, heli.photonView.viewID);
 									heli.PlayerInside = transform.root.gameObject;
 									controller.enabled = false;
-									OriginalRot = base.transform.rotation;
+									OriginalRot = transform.rotation;
 								}
 								else
 								{
@@ -321,8 +321,8 @@ public class VehicleDetector : MonoBehaviour
 							{
 								return;
 							}
-							VehicleKind kind = RoomMultiplayerMenu.instance.ActiveVehicles.Find((VehicleKind v) => v.name == vehicle.kind.name);
-							if (kind != null && !(kind.actor == vehicle.gameObject))
+							VehicleKind kind = RoomMultiplayerMenu.instance.ActiveVehicles.Find(v => v.name == vehicle.kind.name);
+							if (kind != null && kind.actor != vehicle.gameObject)
 							{
 								IngameFeedback.instance.ShowFeedback("Your other Vehicle is still active!");
 							}
@@ -337,7 +337,7 @@ public class VehicleDetector : MonoBehaviour
 								transform.GetComponentInParent<PlayerNetworkController>().photonView.RPC("SetOnVehicle", PhotonTargets.AllViaServer, vehicle.photonView.viewID);
 								vehicle.PlayerInside = transform.root.gameObject;
 								controller.enabled = false;
-								OriginalRot = base.transform.rotation;
+								OriginalRot = transform.rotation;
 							}
 							else
 							{
@@ -347,7 +347,7 @@ public class VehicleDetector : MonoBehaviour
 						}
 						return;
 					}
-					if (!(vehicle.teamName != (string)PhotonNetwork.player.customProperties["TeamName"]))
+					if (vehicle.teamName == (string)PhotonNetwork.player.customProperties["TeamName"])
 					{
 						if (!IngameFeedback.instance.IsOpened)
 						{
@@ -359,8 +359,8 @@ public class VehicleDetector : MonoBehaviour
 							{
 								return;
 							}
-							VehicleKind kind = RoomMultiplayerMenu.instance.ActiveVehicles.Find((VehicleKind v) => v.name == vehicle.kind.name);
-							if (kind != null && !(kind.actor == vehicle.gameObject))
+							VehicleKind kind = RoomMultiplayerMenu.instance.ActiveVehicles.Find(v => v.name == vehicle.kind.name);
+							if (kind != null && kind.actor != vehicle.gameObject)
 							{
 								IngameFeedback.instance.ShowFeedback("Your other Vehicle is still active!");
 							}
@@ -372,7 +372,7 @@ public class VehicleDetector : MonoBehaviour
 								transform.GetComponentInParent<PlayerNetworkController>().photonView.RPC("SetOnVehicle", PhotonTargets.AllViaServer, vehicle.photonView.viewID);
 								vehicle.PlayerInside = transform.root.gameObject;
 								controller.enabled = false;
-								OriginalRot = base.transform.rotation;
+								OriginalRot = transform.rotation;
 							}
 							else
 							{
@@ -398,8 +398,8 @@ public class VehicleDetector : MonoBehaviour
 							{
 								return;
 							}
-							VehicleKind kind = RoomMultiplayerMenu.instance.ActiveVehicles.Find((VehicleKind v) => v.name == heli.kind.name);
-							if (kind != null && !(kind.actor == heli.gameObject))
+							VehicleKind kind = RoomMultiplayerMenu.instance.ActiveVehicles.Find(v => v.name == heli.kind.name);
+							if (kind != null && kind.actor != heli.gameObject)
 							{
 								IngameFeedback.instance.ShowFeedback("Your other Vehicle is still active!");
 							}
@@ -410,7 +410,7 @@ public class VehicleDetector : MonoBehaviour
 								transform.GetComponentInParent<PlayerNetworkController>().photonView.RPC("SetOnVehicle", PhotonTargets.AllViaServer, heli.photonView.viewID);
 								heli.PlayerInside = transform.root.gameObject;
 								controller.enabled = false;
-								OriginalRot = base.transform.rotation;
+								OriginalRot = transform.rotation;
 							}
 							else
 							{
@@ -420,7 +420,7 @@ public class VehicleDetector : MonoBehaviour
 						}
 						return;
 					}
-					if (!(heli.teamName != (string)PhotonNetwork.player.customProperties["TeamName"]))
+					if (heli.teamName == (string)PhotonNetwork.player.customProperties["TeamName"])
 					{
 						if (!IngameFeedback.instance.IsOpened)
 						{
@@ -432,8 +432,8 @@ public class VehicleDetector : MonoBehaviour
 							{
 								return;
 							}
-							VehicleKind kind = RoomMultiplayerMenu.instance.ActiveVehicles.Find((VehicleKind v) => v.name == heli.kind.name);
-							if (kind != null && !(kind.actor == heli.gameObject))
+							VehicleKind kind = RoomMultiplayerMenu.instance.ActiveVehicles.Find(v => v.name == heli.kind.name);
+							if (kind != null && kind.actor != heli.gameObject)
 							{
 								IngameFeedback.instance.ShowFeedback("Your other Vehicle is still active!");
 							}
@@ -443,7 +443,7 @@ public class VehicleDetector : MonoBehaviour
 								transform.GetComponentInParent<PlayerNetworkController>().photonView.RPC("SetOnVehicle", PhotonTargets.AllViaServer, heli.photonView.viewID);
 								heli.PlayerInside = transform.root.gameObject;
 								controller.enabled = false;
-								OriginalRot = base.transform.rotation;
+								OriginalRot = transform.rotation;
 							}
 							else
 							{
@@ -466,7 +466,7 @@ public class VehicleDetector : MonoBehaviour
 		{
 			if (ObjectsToDisableWhenUsingVehicle[j].activeInHierarchy)
 			{
-				ObjectsToDisableWhenUsingVehicle[j].SetActive(value: false);
+				ObjectsToDisableWhenUsingVehicle[j].SetActive(false);
 			}
 		}
 		// Right mouse button toggles between the normal and the alternate (zoomed) camera offset.
@@ -485,12 +485,11 @@ public class VehicleDetector : MonoBehaviour
 		{
 			// CurrentVehicle must hold the matching behaviour for the mode, or these lookups
 			// throw.
-			Vector3 target2 = Vector3.zero;
-			VehicleBehaviour vehicleBehaviour2 = CurrentVehicle.GetComponent<VehicleBehaviour>();
+			VehicleBehaviour vehicleBehaviour = CurrentVehicle.GetComponent<VehicleBehaviour>();
 			// Camera sits behind and to the side of the turret, raised in world up. Example:
 			// forward 5, horizontal 0, vertical 2 puts it 5 back along the turret's forward and 2
 			// up.
-			target2 = vehicleBehaviour2.turret.transform.position - vehicleBehaviour2.turret.transform.forward * VehicleForwardOffset - vehicleBehaviour2.turret.transform.right * VehicleHorizontalOffset + Vector3.up * VehicleVerticalOffset;
+			Vector3 target = vehicleBehaviour.turret.transform.position - vehicleBehaviour.turret.transform.forward * VehicleForwardOffset - vehicleBehaviour.turret.transform.right * VehicleHorizontalOffset + Vector3.up * VehicleVerticalOffset;
 			x -= CF2Input.GetAxis("Mouse Y") * Settings.instance.OriginalSensitivity;
 			y += CF2Input.GetAxis("Mouse X") * Settings.instance.OriginalSensitivity;
 			// Pitch is held to -80..20 degrees so the view cannot flip over or dig under the car;
@@ -508,26 +507,25 @@ public class VehicleDetector : MonoBehaviour
 				// Lerp factor 15 × deltaTime closes most of the gap within a few frames; at 60 fps
 				// each frame moves 25% of the way.
 				Camera.main.fieldOfView = Mathf.Lerp(Camera.main.fieldOfView, 30f, 15f * Time.deltaTime);
-				target2 = vehicleBehaviour2.turret.transform.position - vehicleBehaviour2.turret.transform.forward * AltVehicleForwardOffset - vehicleBehaviour2.turret.transform.right * AltVehicleHorizontalOffset + Vector3.up * AltVehicleVerticalOffset;
+				target = vehicleBehaviour.turret.transform.position - vehicleBehaviour.turret.transform.forward * AltVehicleForwardOffset - vehicleBehaviour.turret.transform.right * AltVehicleHorizontalOffset + Vector3.up * AltVehicleVerticalOffset;
 			}
 			else
 			{
 				Camera.main.fieldOfView = Mathf.Lerp(Camera.main.fieldOfView, originalFoV, 15f * Time.deltaTime);
 			}
-			base.transform.position = target2;
-			base.transform.rotation = Quaternion.Euler(new Vector3(x, y, base.transform.eulerAngles.z));
+			transform.position = target;
+			transform.rotation = Quaternion.Euler(new Vector3(x, y, transform.eulerAngles.z));
 		}
 		else if (mode == CameraMode.HelicopterChase)
 		{
-			Vector3 target = Vector3.zero;
 			HelicopterBehaviour heliBehaviour = CurrentVehicle.GetComponent<HelicopterBehaviour>();
-			target = heliBehaviour.transform.position - heliBehaviour.transform.forward * VehicleForwardOffset - heliBehaviour.transform.right * VehicleHorizontalOffset + Vector3.up * VehicleVerticalOffset;
+			Vector3 target = heliBehaviour.transform.position - heliBehaviour.transform.forward * VehicleForwardOffset - heliBehaviour.transform.right * VehicleHorizontalOffset + Vector3.up * VehicleVerticalOffset;
 			x -= CF2Input.GetAxis("Mouse Y") * Settings.instance.OriginalSensitivity;
 			y += CF2Input.GetAxis("Mouse X") * Settings.instance.OriginalSensitivity;
 			// Helicopter yaw is kept within ±50 degrees of the helicopter's heading, since its yaw
 			// is added back below.
-			x = (Mathf.Clamp(x, -80f, 80f));
-			y = (Mathf.Clamp(y, -50f, 50f));
+			x = Mathf.Clamp(x, -80f, 80f);
+			y = Mathf.Clamp(y, -50f, 50f);
 			if (CurrentAim == 1)
 			{
 				Camera.main.fieldOfView = Mathf.Lerp(Camera.main.fieldOfView, 30f, 15f * Time.deltaTime);
@@ -538,9 +536,9 @@ public class VehicleDetector : MonoBehaviour
 			{
 				Camera.main.fieldOfView = Mathf.Lerp(Camera.main.fieldOfView, originalFoV, 15f * Time.deltaTime);
 			}
-			base.transform.position = target;
+			transform.position = target;
 			// Unlike the car, yaw here is relative to the helicopter, so the view turns with it.
-			base.transform.rotation = Quaternion.Euler(new Vector3(x, y + heliBehaviour.transform.eulerAngles.y, base.transform.eulerAngles.z));
+			transform.rotation = Quaternion.Euler(new Vector3(x, y + heliBehaviour.transform.eulerAngles.y, transform.eulerAngles.z));
 			
 		}
 	}
@@ -554,7 +552,7 @@ public class VehicleDetector : MonoBehaviour
 		yield return new WaitForSeconds(1f);
 		VehicleBehaviour vehicle = Vehicle.GetComponent<VehicleBehaviour>();
 		HelicopterBehaviour helicopter = Vehicle.GetComponent<HelicopterBehaviour>();
-		if ((bool)vehicle && vehicle.photonView.isMine && !vehicle.IsBeingDriven)
+		if (vehicle && vehicle.photonView.isMine && !vehicle.IsBeingDriven)
 		{
 			vehicle.EnterVehicle();
 			vehicle.teamName = (string)PhotonNetwork.player.customProperties["TeamName"];
@@ -564,7 +562,7 @@ public class VehicleDetector : MonoBehaviour
 			controller.enabled = false;
 			OriginalRot = transform.rotation;
 		}
-		else if ((bool)helicopter && helicopter.photonView.isMine && !helicopter.IsBeingDriven)
+		else if (helicopter && helicopter.photonView.isMine && !helicopter.IsBeingDriven)
 		{
 			helicopter.EnterVehicle();
 			helicopter.teamName = (string)PhotonNetwork.player.customProperties["TeamName"];
