@@ -21,7 +21,7 @@ public class VehicleSpawn : MonoBehaviour
 		LastSavedTeam = team;
 		// Scene objects belong to the room, not to the master player, so the vehicle outlives that
 		// player leaving.
-		GameObject go = PhotonNetwork.InstantiateSceneObject(VehicleToSpawn.name, base.transform.position, base.transform.rotation, 0, null);
+		GameObject go = PhotonNetwork.InstantiateSceneObject(VehicleToSpawn.name, transform.position, transform.rotation, 0, null);
 		VehicleBehaviour vehicle = go.GetComponent<VehicleBehaviour>();
 		HelicopterBehaviour helicopter = go.GetComponent<HelicopterBehaviour>();
 		if (vehicle != null)
@@ -57,23 +57,23 @@ public class VehicleSpawn : MonoBehaviour
 			return;
 		}
 		// Spawning is allowed only when no listed vehicle is within 10 units of this point.
-		bool flag = true;
+		bool canSpawn = true;
 
 		for (int i = 0; i < VehicleHandler.instance.Vehicles.Count; i++)
 		{
 			if (Vector3.Distance(VehicleHandler.instance.Vehicles[i].transform.position, transform.position) <= 10f)
 			{
-				flag = false;
+				canSpawn = false;
 				break;
 			}
 		}
 
-		timer += UnityEngine.Time.deltaTime;
+		timer += Time.deltaTime;
 		// The timer resets whether or not a spawn happened, so a blocked point retries once per
 		// period, not every frame.
 		if (timer >= TimeToRespawnAfterDestroy)
 		{
-			if (flag)
+			if (canSpawn)
 			{
 				Spawn(LastSavedTeam);
 			}
