@@ -47,8 +47,8 @@ public class GameOptimization : MonoBehaviour
     {    	
 		if(Camera.main == null)
 			return true;
-		Plane[] plans = GeometryUtility.CalculateFrustumPlanes(Camera.main);    
-	    if (GeometryUtility.TestPlanesAABB(plans, dynRenderer.collider.bounds))
+		Plane[] planes = GeometryUtility.CalculateFrustumPlanes(Camera.main);    
+	    if (GeometryUtility.TestPlanesAABB(planes, dynRenderer.collider.bounds))
 	        return true;
 	    else
 	        return false;   

@@ -94,7 +94,7 @@ public class LobbyInterface : MonoBehaviour
         ExperienceBar.maxValue = GameResources.instance.baseExp * Authentication.instance.MyAccount.level;
         ExperienceBar.value = Authentication.instance.MyAccount.experience;
 
-        Level.text = (Authentication.instance.MyAccount.level).ToString();
+        Level.text = Authentication.instance.MyAccount.level.ToString();
 
         Rank.text = "Rank: #" + Authentication.instance.MyAccount.PositionInRanking;
 
@@ -114,7 +114,7 @@ public class LobbyInterface : MonoBehaviour
 
         foreach (Account i in accounts)
         {
-            GameObject newSlot = Instantiate(RankingSlot, Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject newSlot = Instantiate(RankingSlot, Vector3.zero, Quaternion.identity);
             newSlot.transform.SetParent(RankingScrollRectContent.transform);
             // Keeps the slots in the same order as the accounts array, so the first account is
             // shown at the top; an empty array leaves the list empty.
@@ -165,7 +165,7 @@ public class LobbyInterface : MonoBehaviour
 
         for (int i = 0; i < ConnectMenu.instance.allRooms.Length; i++)
         {
-            GameObject newSlot = Instantiate(MatchSlot, Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject newSlot = Instantiate(MatchSlot, Vector3.zero, Quaternion.identity);
             newSlot.transform.SetParent(FindMatchScrollRectContent.transform);
             newSlot.transform.SetAsLastSibling();
             newSlot.GetComponent<MatchSpot>().Feed(ConnectMenu.instance.allRooms[i]);
